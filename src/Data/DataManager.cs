@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using Mono.Data.Sqlite;
 
 namespace Raltalin.Data
@@ -20,7 +22,7 @@ namespace Raltalin.Data
 
         public static DataManager Current { get; private set; }
 
-        /// <summary>The path of the connected file, null while none is connected.</summary>
+        /// <summary>The path of the data file last connected, or tried.</summary>
         public string DataFilePath { get; private set; }
 
         /// <summary>
@@ -30,9 +32,15 @@ namespace Raltalin.Data
         public void Connect(string dataFilePath)
         {
             Disconnect();
-            string fullPath = Path.GetFullPath(dataFilePath);
-            Directory.CreateDirectory(Path.GetDirectoryName(fullPath));
-            var connection = new SqliteConnection("Data Source=" + fullPath);
+            DataFilePath = Path.GetFullPath(dataFilePath);
+            Directory.CreateDirectory(Path.GetDirectoryName(DataFilePath));
+            mConnection = Open(DataFilePath);
+        }
+
+        /// <summary>An open connection to the file, which must be a data file (or new).</summary>
+        public static SqliteConnection Open(string path)
+        {
+            var connection = new SqliteConnection("Data Source=" + path);
             try
             {
                 connection.Open();
@@ -40,16 +48,16 @@ namespace Raltalin.Data
                 {
                     command.ExecuteScalar();
                 }
+                return connection;
             }
             catch (SqliteException e)
             {
                 connection.Dispose();
-                throw new InvalidDataException("Filen " + fullPath + " är inte en datafil för programmet (" + e.Message.Trim() + ").", e);
+                throw new InvalidDataException("Filen " + path + " är inte en datafil för programmet (" + e.Message.Trim() + ").", e);
             }
-            mConnection = connection;
-            DataFilePath = fullPath;
         }
 
+        /// <summary>Closes the file. DataFilePath keeps naming it, also after a failed connect.</summary>
         public void Disconnect()
         {
             if (mConnection != null)
@@ -57,7 +65,6 @@ namespace Raltalin.Data
                 mConnection.Dispose();
                 mConnection = null;
             }
-            DataFilePath = null;
         }
 
         public SqliteConnection Connection
@@ -105,6 +112,60 @@ namespace Raltalin.Data
             using (var command = CreateCommand(sql, values))
             {
                 return command.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>The first row of the table that matches, or a fresh row (without id) when none does.</summary>
+        public DataRow FirstOrNew(string table, string where, params object[] values)
+        {
+            DataTable rows = Query("SELECT * FROM " + table + " WHERE " + where + " ORDER BY id LIMIT 1", values);
+            if (rows.Rows.Count == 0) rows.Rows.Add(rows.NewRow());
+            return rows.Rows[0];
+        }
+
+        public DataRow NewRow(string table)
+        {
+            return FirstOrNew(table, "0");
+        }
+
+        /// <summary>
+        /// Stores the row's values of the table's columns: a row without an id is inserted and gets the new id,
+        /// any other row is updated. Returns the id.
+        /// </summary>
+        public int Save(string table, DataRow row)
+        {
+            var columns = new List<string>();
+            var values = new List<object>();
+            foreach (DataRow column in Query("PRAGMA table_info(" + table + ")").Rows)
+            {
+                var name = (string)column["name"];
+                if (name == "id" || !row.Table.Columns.Contains(name)) continue;
+                columns.Add(name);
+                values.Add(row[name]);
+            }
+            object id = row["id"];
+            if (id is DBNull || Convert.ToInt64(id) == 0)
+            {
+                Execute("INSERT INTO " + table + " (" + string.Join(", ", columns) + ") VALUES (" +
+                        string.Join(", ", columns.Select((c, i) => "@p" + i)) + ")", values.ToArray());
+                row["id"] = Scalar("SELECT last_insert_rowid()");
+            }
+            else
+            {
+                values.Add(id);
+                Execute("UPDATE " + table + " SET " + string.Join(", ", columns.Select((c, i) => c + " = @p" + i)) +
+                        " WHERE id = @p" + columns.Count, values.ToArray());
+            }
+            return Convert.ToInt32(row["id"]);
+        }
+
+        /// <summary>Runs the work in one transaction, rolled back when it throws.</summary>
+        public void InTransaction(Action work)
+        {
+            using (var transaction = Connection.BeginTransaction())
+            {
+                work();
+                transaction.Commit();
             }
         }
     }

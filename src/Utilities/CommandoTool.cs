@@ -19,20 +19,9 @@ namespace Raltalin.Utilities
             {
                 return data.Execute(command);
             }
-            using (var transaction = data.Connection.BeginTransaction())
-            {
-                try
-                {
-                    int result = data.Execute(command);
-                    transaction.Commit();
-                    return result;
-                }
-                catch (Exception)
-                {
-                    transaction.Rollback();
-                    throw;
-                }
-            }
+            int result = 0;
+            data.InTransaction(() => result = data.Execute(command));
+            return result;
         }
 
         public static string GetTableNames()
