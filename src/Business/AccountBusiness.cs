@@ -55,6 +55,13 @@ namespace Raltalin.Business
             return Convert.ToInt64(mDataManager.Scalar("SELECT " + EndingBalanceSql + " FROM accounts a WHERE a.id = @p0", accountId) ?? 0L);
         }
 
+        /// <summary>The account's entries: id, date, name and verification number of the transaction, and the amount.</summary>
+        public DataRowCollection Entries(int accountId)
+        {
+            return mDataManager.Query("SELECT e.id, t.dayofyear, t.name, e.amount, t.verificationno FROM accounttransactions e " +
+                                      "JOIN transactions t ON t.id = e.transactionid WHERE e.accountid = @p0 ORDER BY t.dayofyear, t.id", accountId).Rows;
+        }
+
         internal const string EndingBalanceSql =
             "COALESCE(a.endingbalance, COALESCE(a.startingbalance, 0) + " +
             "(SELECT COALESCE(SUM(e.amount), 0) FROM accounttransactions e WHERE e.accountid = a.id))";

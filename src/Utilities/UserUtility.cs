@@ -150,7 +150,7 @@ namespace Raltalin.Utilities
 
         /// <summary>
         /// Copies the tagged controls into the row's columns, in the order of the controls. Empty text gives an
-        /// empty value in a number column; a date gives its day number within the year.
+        /// empty value in a number column; a date gives its day number within its year.
         /// </summary>
         public static void ReadControls(Control.ControlCollection controls, DataRow row, int year, int sign)
         {
@@ -160,9 +160,7 @@ namespace Raltalin.Utilities
                 Type type = row.Table.Columns[column].DataType;
                 if (control is RadDateTimePicker)
                 {
-                    DateTime date = ((RadDateTimePicker)control).Value.Date;
-                    int dayYear = year > 0 ? year : date.Year;
-                    row[column] = (date - new DateTime(dayYear, 1, 1)).Days + 1;
+                    row[column] = ((RadDateTimePicker)control).Value.DayOfYear;
                 }
                 else if (control is RadCheckBox)
                 {

@@ -268,6 +268,17 @@ namespace Telerik.WinControls.UI
             set { mElement.NullDate = value; }
         }
 
+        /// <summary>Text that is not a date (such as a designer's default name) leaves the value as it is.</summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                DateTime date;
+                if (DateTime.TryParse(value, out date)) Value = date;
+            }
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
     }

@@ -122,7 +122,7 @@ namespace Telerik.WinControls
                     if (i == (int)defaultButton / 0x100)
                     {
                         AcceptButton = button;
-                        ActiveControl = button;
+                        Shown += delegate { button.Focus(); };
                     }
                     if (results[i] == DialogResult.Cancel || results[i] == DialogResult.No || results.Length == 1)
                     {
