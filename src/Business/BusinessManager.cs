@@ -165,6 +165,24 @@ namespace Raltalin.Business
             return new AccountsBusiness(mDataManager, beneficiaryId, year, AccountType.Monetary);
         }
 
+        /// <summary>The prints of the ward and year for the day range.</summary>
+        public ReportBusiness GetPrint(int beneficiaryId, int year, int fromDay, int toDay)
+        {
+            return new ReportBusiness(mDataManager, beneficiaryId, year, fromDay, toDay, null);
+        }
+
+        /// <summary>The prints for the day range of one income or expense item.</summary>
+        public ReportBusiness GetPrint(int beneficiaryId, int year, int fromDay, int toDay, string accountName)
+        {
+            return new ReportBusiness(mDataManager, beneficiaryId, year, fromDay, toDay, accountName);
+        }
+
+        /// <summary>The prints that carry their own ward and period, such as the year description.</summary>
+        public ReportBusiness GetPrint(int beneficiaryId, int year)
+        {
+            return new ReportBusiness(mDataManager, beneficiaryId, year, 1, 1, null);
+        }
+
         public SettingBusiness GetSettingBusiness()
         {
             return new SettingBusiness(mDataManager);

@@ -45,6 +45,32 @@ namespace RaltalinRedovisning.Tests
             throw new ArgumentException(handler);
         }
 
+        /// <summary>Runs the action and closes every dialog of the type that it opens; returns what was read from each.</summary>
+        public static List<string> Closing<T>(Action action, Func<T, string> read) where T : Form
+        {
+            var seen = new List<string>();
+            var timer = new Timer { Interval = 20 };
+            timer.Tick += delegate
+            {
+                foreach (T dialog in Application.OpenForms.OfType<T>().ToList())
+                {
+                    seen.Add(read(dialog));
+                    dialog.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
+            return seen;
+        }
+
         /// <summary>
         /// Runs the action and answers every message box it opens with the first answer the box offers among
         /// the given ones; returns the texts of the boxes.
