@@ -357,7 +357,7 @@ namespace Raltalin.UI
 				{
                     RadMessageBox.SetThemeName("Desert");
 					DialogResult confirmResult = RadMessageBox.Show(this,"Är du säker på att du vill ta bort markerad körjournal post?\r\n\r\nMarkerat post: " +
-                                                     UserUtility.GetSelectedRowText(this.attachmentListView, "name"),"Körjournal",
+                                                     UserUtility.GetSelectedRowText(this.listViewDrivelogs, "name"),"Körjournal",
                                                      MessageBoxButtons.YesNo, RadMessageIcon.Exclamation,
                                                      MessageBoxDefaultButton.Button2);
 					if (confirmResult == DialogResult.Yes)
@@ -411,7 +411,7 @@ namespace Raltalin.UI
 				{
                     RadMessageBox.SetThemeName("Desert");
 					DialogResult confirmResult = RadMessageBox.Show(this,"Är du säker på att du vill ta bort markerad dagboksnotering?\r\n\r\nMarkerat post: " +
-                                                     UserUtility.GetSelectedRowText(this.attachmentListView, "name"),"Dagbok",
+                                                     UserUtility.GetSelectedRowText(this.listViewDiarium, "name"),"Dagbok",
                                                      MessageBoxButtons.YesNo, RadMessageIcon.Exclamation,
                                                      MessageBoxDefaultButton.Button2);
 					if (confirmResult == DialogResult.Yes)
@@ -847,6 +847,7 @@ namespace Raltalin.UI
 			var state = this.assetListView.SelectedItems.Count > 0;
 			this.btnAssetEdit.Enabled = state;
 			this.btnAssetDelete.Enabled = state;
+			this.btnAssetEquity.Enabled = state;
 		}
 		
 		private void DeleteAssetAccount()
@@ -1224,6 +1225,8 @@ namespace Raltalin.UI
 					return new ReportViewerForm(mPrintBusiness.GetAccountSpecificationReport("standard", ReportType.AccountSpecification));
 				case ReportType.AccountBookAccount:
 					return new ReportViewerForm(mPrintBusiness.GetAccountSpecificationReport("standard", ReportType.AccountBookAccount));
+				case ReportType.AccountSpecificationAll:
+					return new ReportViewerForm(mPrintBusiness.GetAccountSpecificationReport("standard", ReportType.AccountSpecificationAll));
 				case ReportType.AccountBook:
 					// This reads mAccountRows, which only UpdatePrintAccountBook fills, so the
 					// account book panel must have been opened first.
@@ -1297,8 +1300,8 @@ namespace Raltalin.UI
 				case 2:
 					this.mPrintBusiness = this.mBusinessManager.GetPrint(this.mBeneficiaryId, this.mYear, this.mFromDay, this.mToDay, UserUtility.GetSelectedRowText(this.cboPrintKontoExpense));
 					break;
-				// For all accounts, mPrintBusiness is left as it is.
 				case 3:
+					this.mPrintBusiness = this.mBusinessManager.GetPrint(this.mBeneficiaryId, this.mYear, this.mFromDay, this.mToDay);
 					break;
 				default:
                     RadMessageBox.SetThemeName("Desert");
@@ -1639,6 +1642,15 @@ namespace Raltalin.UI
 			{
 				this.UpdateAssetData();
 				UserUtility.SelectRow(assetListView, assetAccountForm.AccountId);
+			}
+		}
+		
+		private void btnAssetEquity_Click(object sender, EventArgs e)
+		{
+			var assetEquityForm = new AssetEquityForm(mBusinessManager, mBeneficiaryId, mYear, 0, UserUtility.GetSelectedRow(assetListView));
+			if (assetEquityForm.ShowDialog(this) == DialogResult.OK)
+			{
+				this.UpdateAssetData();
 			}
 		}
 		

@@ -15,6 +15,8 @@ namespace Raltalin.UI
         private Panel pnlDiarium;
         private RadLabel lblDate;
         private RadDateTimePicker dayDateTimePicker;
+        private RadLabel lblName;
+        private RadTextBox txtName;
         private RadLabel lblNote;
         private RadTextBox txtNote;
 
@@ -29,6 +31,8 @@ namespace Raltalin.UI
             this.pnlDiarium = new Panel();
             this.lblDate = new RadLabel();
             this.dayDateTimePicker = new RadDateTimePicker();
+            this.lblName = new RadLabel();
+            this.txtName = new RadTextBox();
             this.lblNote = new RadLabel();
             this.txtNote = new RadTextBox();
             this.SuspendLayout();
@@ -61,12 +65,23 @@ namespace Raltalin.UI
             this.dayDateTimePicker.Tag = "dayofyear";
             this.dayDateTimePicker.ThemeName = "Desert";
             this.pnlDiarium.Controls.Add(this.dayDateTimePicker);
-            this.lblNote.Location = new Point(10, 47);
+            this.lblName.Location = new Point(10, 47);
+            this.lblName.Size = new Size(85, 22);
+            this.lblName.Text = "Rubrik";
+            this.lblName.ThemeName = "Desert";
+            this.pnlDiarium.Controls.Add(this.lblName);
+            this.txtName.Location = new Point(100, 44);
+            this.txtName.Size = new Size(300, 27);
+            this.txtName.MaxLength = 50;
+            this.txtName.Tag = "name";
+            this.txtName.ThemeName = "Desert";
+            this.pnlDiarium.Controls.Add(this.txtName);
+            this.lblNote.Location = new Point(10, 81);
             this.lblNote.Size = new Size(85, 22);
             this.lblNote.Text = "Notering";
             this.lblNote.ThemeName = "Desert";
             this.pnlDiarium.Controls.Add(this.lblNote);
-            this.txtNote.Location = new Point(100, 44);
+            this.txtNote.Location = new Point(100, 78);
             this.txtNote.Size = new Size(300, 140);
             this.txtNote.MaxLength = 2000;
             this.txtNote.Multiline = true;
@@ -77,7 +92,7 @@ namespace Raltalin.UI
             this.AcceptButton = this.btnSave;
             this.AutoScaleMode = AutoScaleMode.None;
             this.CancelButton = this.btnAbort;
-            this.ClientSize = new Size(420, 240);
+            this.ClientSize = new Size(420, 274);
             this.Controls.Add(this.pnlDiarium);
             this.Controls.Add(this.panel1);
             this.Font = new Font("Calibri", 12F);

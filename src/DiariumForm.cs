@@ -32,7 +32,7 @@ namespace Raltalin.UI
             dayDateTimePicker.MaxDate = new DateTime(mYear, 12, 31);
             mDiariumRow = mDiariumsBusiness.GetDiarium(DiariumId);
             UserUtility.FillControls(pnlDiarium.Controls, mDiariumRow, mYear);
-            txtNote.Focus();
+            txtName.Focus();
         }
 
         private void btnSave_Click(object sender, EventArgs e)

@@ -87,10 +87,10 @@ namespace Raltalin.Business
         public string GetDiariumReport(string reportName, ReportType type)
         {
             Begin("Dagbok");
-            foreach (DataRow row in mDataManager.Query("SELECT dayofyear, note FROM diariums WHERE beneficiaryid = @p0 AND year = @p1 AND dayofyear BETWEEN @p2 AND @p3 ORDER BY dayofyear, id",
+            foreach (DataRow row in mDataManager.Query("SELECT dayofyear, name, note FROM diariums WHERE beneficiaryid = @p0 AND year = @p1 AND dayofyear BETWEEN @p2 AND @p3 ORDER BY dayofyear, id",
                                                        mBeneficiaryId, mYear, mFromDay, mToDay).Rows)
             {
-                mText.AppendLine(Date(row["dayofyear"])).AppendLine(row["note"].ToString()).AppendLine();
+                mText.AppendLine(Date(row["dayofyear"]) + "  " + row["name"]).AppendLine(row["note"].ToString()).AppendLine();
             }
             return mText.ToString();
         }

@@ -23,7 +23,7 @@ namespace Raltalin.Utilities
             "attachments (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL, year INTEGER NOT NULL, name TEXT, description TEXT, attachmentno TEXT)",
             "events (id INTEGER PRIMARY KEY, name TEXT)",
             "drivelogs (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL, year INTEGER, dayofyear INTEGER, name TEXT, fromplace TEXT, toplace TEXT, km INTEGER, returnjourney TEXT, information TEXT)",
-            "diariums (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL, year INTEGER NOT NULL, dayofyear INTEGER, note TEXT)",
+            "diariums (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL, year INTEGER NOT NULL, dayofyear INTEGER, name TEXT, note TEXT)",
             "dependants (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL, firstname TEXT, lastname TEXT, relation TEXT, address TEXT, postalcode TEXT, city TEXT, phone TEXT)",
             "authorities (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL UNIQUE, name TEXT, adress TEXT, postalcode TEXT, city TEXT, phone TEXT)",
             "annualnotes (id INTEGER PRIMARY KEY, beneficiaryid INTEGER NOT NULL, year INTEGER NOT NULL, note TEXT)"

@@ -25,16 +25,15 @@ namespace RaltalinRedovisning.Tests
             throw new ArgumentException(field);
         }
 
-        public static void Call(object form, string handler)
+        public static void Call(object form, string handler, EventArgs args = null)
         {
             for (Type type = form.GetType(); type != null; type = type.BaseType)
             {
                 MethodInfo method = type.GetMethod(handler, Members | BindingFlags.DeclaredOnly);
                 if (method == null) continue;
-                object[] args = method.GetParameters().Length == 0 ? new object[0] : new object[] { form, EventArgs.Empty };
                 try
                 {
-                    method.Invoke(form, args);
+                    method.Invoke(form, method.GetParameters().Length == 0 ? new object[0] : new[] { form, args ?? EventArgs.Empty });
                 }
                 catch (TargetInvocationException e)
                 {
