@@ -127,7 +127,7 @@ namespace Raltalin.UI
             this.AcceptButton = this.btnSave;
             this.AutoScaleMode = AutoScaleMode.None;
             this.CancelButton = this.btnAbort;
-            this.ClientSize = new Size(380, 290);
+            this.ClientSize = new Size(380, 310);
             this.Controls.Add(this.pnlAsset);
             this.Controls.Add(this.panel1);
             this.Font = new Font("Calibri", 12F);

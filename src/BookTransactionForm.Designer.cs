@@ -139,8 +139,8 @@ namespace Raltalin.UI
             this.AutoScaleMode = AutoScaleMode.None;
             this.CancelButton = this.btnAbort;
             this.ClientSize = new Size(420, 280);
-            this.Controls.Add(this.pnlTransaction);
             this.Controls.Add(this.pnlAmount);
+            this.Controls.Add(this.pnlTransaction);
             this.Controls.Add(this.panel1);
             this.Font = new Font("Calibri", 12F);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;

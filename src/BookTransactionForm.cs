@@ -59,6 +59,7 @@ namespace Raltalin.UI
                 if (cboAccount.SelectedIndex < 0 && cboAccount.Items.Count > 0) cboAccount.SelectedIndex = 0;
                 UserUtility.FillControls(pnlTransaction.Controls, mTransactionRow, mYear);
                 UserUtility.FillControls(pnlAmount.Controls, mAccountTransactionRow, mYear, mSign);
+                if (cboItem.SelectedIndex < 0 && cboItem.Items.Count > 0) cboItem.SelectedIndex = 0;
             }
             catch (Exception ex)
             {

@@ -110,7 +110,7 @@ namespace Raltalin.UI
             this.AcceptButton = this.btnSave;
             this.AutoScaleMode = AutoScaleMode.None;
             this.CancelButton = this.btnAbort;
-            this.ClientSize = new Size(380, 250);
+            this.ClientSize = new Size(380, 275);
             this.Controls.Add(this.pnlMonetary);
             this.Controls.Add(this.panel1);
             this.Font = new Font("Calibri", 12F);

@@ -62,6 +62,10 @@ namespace Raltalin.UI
                 if (appSN == null || appOrg == null || !Raltalin.License.LicenseVerifier.VerifySerialNumber(appSN, appOrg) || Raltalin.License.LicenseVerifier.GetRemainingTrialDays(appSN) < 0)
                 {
                     Application.Run(new LicenseForm());
+                    // LicenseForm writes through a key of its own, and Mono's registry keeps the values each
+                    // open key has read, so the key is opened again to see what was written.
+                    regKey.Close();
+                    regKey = Raltalin.Utilities.RegistryTool.GetApplicationRegistryKey();
                     // LicenseForm is expected to write the new serial and organisation to this
                     // registry key; they are re-read because the values read at startup are stale.
                     appSN = (string)regKey.GetValue("sn");

@@ -62,8 +62,7 @@ namespace Raltalin.UI {
                 DialogResult rslt = RadMessageBox.Show(this, "Är du säker på att du vill köra ett kommando?", "Kommandoverktyget", MessageBoxButtons.YesNo, RadMessageIcon.Exclamation, MessageBoxDefaultButton.Button2);
                 if (rslt == DialogResult.Yes)
                 {
-                    int commandoResult = 0;
-                    CommandoTool.RunCommand(txtCommand.Text, chkTransaction.Checked);
+                    int commandoResult = CommandoTool.RunCommand(txtCommand.Text, chkTransaction.Checked);
                     RadMessageBox.SetThemeName("Desert");
                     RadMessageBox.Show("Kommandot har utförts korrekt. [code=" + commandoResult + " ]", "", MessageBoxButtons.OK);
                 }

@@ -84,8 +84,8 @@ namespace Raltalin.UI
             this.AutoScaleMode = AutoScaleMode.None;
             this.CancelButton = this.btnClose;
             this.ClientSize = new Size(560, 420);
-            this.Controls.Add(this.pnlBalance);
             this.Controls.Add(this.listViewTransactions);
+            this.Controls.Add(this.pnlBalance);
             this.Controls.Add(this.panel1);
             this.Font = new Font("Calibri", 12F);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;

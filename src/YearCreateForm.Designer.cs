@@ -112,8 +112,8 @@ namespace Raltalin.UI
             this.AutoScaleMode = AutoScaleMode.None;
             this.CancelButton = this.btnAbort;
             this.ClientSize = new Size(420, 330);
-            this.Controls.Add(this.pnlYearSelection);
             this.Controls.Add(this.panel2);
+            this.Controls.Add(this.pnlYearSelection);
             this.Controls.Add(this.panel1);
             this.Font = new Font("Calibri", 12F);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
