@@ -23,7 +23,7 @@ namespace Raltalin.Business
             get { return mDataManager.Query("SELECT * FROM diariums WHERE beneficiaryid = @p0 AND year = @p1 ORDER BY dayofyear, id", mBeneficiaryId, mYear).Rows; }
         }
 
-        /// <summary>The entry's row; id 0 gives a fresh row of the ward and year.</summary>
+        /// <summary>The entry's row; id 0 gives a fresh row of the ward and year, dated today within the year, else 1 January.</summary>
         public DataRow GetDiarium(int diariumId)
         {
             DataRow row = mDataManager.FirstOrNew("diariums", "id = @p0", diariumId);
@@ -31,6 +31,7 @@ namespace Raltalin.Business
             {
                 row["beneficiaryid"] = mBeneficiaryId;
                 row["year"] = mYear;
+                row["dayofyear"] = DateTime.Today.Year == mYear ? DateTime.Today.DayOfYear : 1;
             }
             return row;
         }

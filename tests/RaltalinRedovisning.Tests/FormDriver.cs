@@ -47,27 +47,12 @@ namespace RaltalinRedovisning.Tests
         /// <summary>Runs the action and closes every dialog of the type that it opens; returns what was read from each.</summary>
         public static List<string> Closing<T>(Action action, Func<T, string> read) where T : Form
         {
-            var seen = new List<string>();
-            var timer = new Timer { Interval = 20 };
-            timer.Tick += delegate
+            return Handling<T>(action, dialog =>
             {
-                foreach (T dialog in Application.OpenForms.OfType<T>().ToList())
-                {
-                    seen.Add(read(dialog));
-                    dialog.Close();
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Stop();
-                timer.Dispose();
-            }
-            return seen;
+                string seen = read(dialog);
+                dialog.Close();
+                return seen;
+            });
         }
 
         /// <summary>
@@ -76,16 +61,26 @@ namespace RaltalinRedovisning.Tests
         /// </summary>
         public static List<string> Answering(Action action, params DialogResult[] answers)
         {
-            var texts = new List<string>();
+            return Handling<RadMessageBox.MessageBoxForm>(action, box =>
+            {
+                List<Control> parts = box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).ToList();
+                List<Button> buttons = parts.SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().ToList();
+                Button button = buttons.FirstOrDefault(b => answers.Contains(b.DialogResult)) ?? buttons.Last();
+                box.DialogResult = button.DialogResult;
+                return string.Join(" ", parts.OfType<Label>().Select(l => l.Text));
+            });
+        }
+
+        /// <summary>Runs the action while a timer hands every open form of the type to handle; returns what it gave back.</summary>
+        private static List<string> Handling<T>(Action action, Func<T, string> handle) where T : Form
+        {
+            var results = new List<string>();
             var timer = new Timer { Interval = 20 };
             timer.Tick += delegate
             {
-                foreach (var box in Application.OpenForms.OfType<RadMessageBox.MessageBoxForm>().ToList())
+                foreach (T form in Application.OpenForms.OfType<T>().ToList())
                 {
-                    texts.Add(string.Join(" ", box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Label>().Select(l => l.Text)));
-                    var buttons = box.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().ToList();
-                    Button button = buttons.FirstOrDefault(b => answers.Contains(b.DialogResult)) ?? buttons.Last();
-                    box.DialogResult = button.DialogResult;
+                    results.Add(handle(form));
                 }
             };
             timer.Start();
@@ -98,7 +93,7 @@ namespace RaltalinRedovisning.Tests
                 timer.Stop();
                 timer.Dispose();
             }
-            return texts;
+            return results;
         }
     }
 }
