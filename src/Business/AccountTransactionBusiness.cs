@@ -81,13 +81,7 @@ namespace Raltalin.Business
             int id = 0;
             mDataManager.InTransaction(() =>
             {
-                if (transactionRow["id"] is DBNull && transactionRow["verificationno"].ToString().Length == 0 &&
-                    new SettingBusiness(mDataManager).IsOn("autoverificationno"))
-                {
-                    transactionRow["verificationno"] = mDataManager.Scalar(
-                        "SELECT COALESCE(MAX(CAST(verificationno AS INTEGER)), 0) + 1 FROM transactions WHERE beneficiaryid = @p0 AND year = @p1",
-                        transactionRow["beneficiaryid"], transactionRow["year"]).ToString();
-                }
+                new SettingBusiness(mDataManager).NumberNewRow(transactionRow, "transactions", "verificationno", "autoverificationno");
                 id = mDataManager.Save("transactions", transactionRow);
                 foreach (DataRow entry in accountTransactionRows)
                 {

@@ -40,11 +40,7 @@ namespace Raltalin.Business
         /// </summary>
         public int UpdateAttachment(DataRow row)
         {
-            if (row["id"] is DBNull && row["attachmentno"].ToString().Length == 0 && new SettingBusiness(mDataManager).IsOn("autoattachmentno"))
-            {
-                row["attachmentno"] = mDataManager.Scalar("SELECT COALESCE(MAX(CAST(attachmentno AS INTEGER)), 0) + 1 FROM attachments WHERE beneficiaryid = @p0 AND year = @p1",
-                                                          row["beneficiaryid"], row["year"]).ToString();
-            }
+            new SettingBusiness(mDataManager).NumberNewRow(row, "attachments", "attachmentno", "autoattachmentno");
             return mDataManager.Save("attachments", row);
         }
     }

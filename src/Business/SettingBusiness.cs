@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Raltalin.Data;
 using Raltalin.Dto;
 
@@ -30,6 +31,19 @@ namespace Raltalin.Business
         internal bool IsOn(string name)
         {
             return string.Equals(GetSettingByName(name).SettingValue, "True", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// When the setting is on, a new row of the table without a number in the column gets the next number of
+        /// its ward's year.
+        /// </summary>
+        internal void NumberNewRow(DataRow row, string table, string column, string setting)
+        {
+            if (row["id"] is DBNull && row[column].ToString().Length == 0 && IsOn(setting))
+            {
+                row[column] = mDataManager.Scalar("SELECT COALESCE(MAX(CAST(" + column + " AS INTEGER)), 0) + 1 FROM " + table +
+                                                  " WHERE beneficiaryid = @p0 AND year = @p1", row["beneficiaryid"], row["year"]).ToString();
+            }
         }
     }
 }

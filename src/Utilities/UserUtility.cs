@@ -184,18 +184,24 @@ namespace Raltalin.Utilities
             FillListView(listView, rows, year, 1);
         }
 
+        /// <summary>The columns a list's Tag names, one per column header.</summary>
+        private static string[] TagColumns(ListView listView)
+        {
+            return ((string)listView.Tag).Replace(" ", "").Split(',');
+        }
+
         /// <summary>Shows the rows in the list, one item per row with the columns its Tag names.</summary>
         public static void FillListView(ListView listView, DataRowCollection rows, int year, int sign)
         {
-            string[] columns = ((string)listView.Tag).Split(',');
+            string[] columns = TagColumns(listView);
             listView.BeginUpdate();
             listView.Items.Clear();
             foreach (DataRow row in rows)
             {
-                var item = new ListViewItem(FormatValue(row, columns[0].Trim(), year, sign));
+                var item = new ListViewItem(FormatValue(row, columns[0], year, sign));
                 for (int i = 1; i < columns.Length; i++)
                 {
-                    item.SubItems.Add(FormatValue(row, columns[i].Trim(), year, sign));
+                    item.SubItems.Add(FormatValue(row, columns[i], year, sign));
                 }
                 item.Tag = Convert.ToInt32(row["id"]);
                 listView.Items.Add(item);
@@ -229,7 +235,7 @@ namespace Raltalin.Utilities
         public static string GetSelectedRowText(ListView listView, string column)
         {
             if (listView.SelectedItems.Count == 0) return "";
-            int index = Array.IndexOf(((string)listView.Tag).Replace(" ", "").Split(','), column);
+            int index = Array.IndexOf(TagColumns(listView), column);
             return index < 0 ? "" : listView.SelectedItems[0].SubItems[index].Text;
         }
 
