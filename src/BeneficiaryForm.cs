@@ -1350,12 +1350,10 @@ namespace Raltalin.UI
 		
 		private void PreparePrintAccountBook()
 		{
-			// The print business is built from mFromDay and mToDay as they stand, which
-			// cboPrintAccountBookMonths_SelectedIndexChanged keeps in step with the month combo.
-			// The month lookup below recomputes the same fields only after GetPrint has taken
-			// them.
-			UpdatePrintPeriod(false);
+			// The chosen month is read into mFromDay and mToDay first, so that the print business
+			// is built for that month even when another print has set a whole year since.
 			CalenderUtility.GetStartAndEndDayForMonth(mYear, UserUtility.GetSelectedRowText(cboPrintAccountBookMonths), out mFromDay, out mToDay);
+			UpdatePrintPeriod(false);
 		}
 
         private void BeneficiaryForm_Load(object sender, EventArgs e)

@@ -30,9 +30,9 @@ namespace Raltalin.Business
         }
 
         /// <summary>The sum of the ending balances of the ward's accounts of the type in the year.</summary>
-        public long GetAccountsEndingbalance(AccountType type, int beneficiaryId, int year)
+        public decimal GetAccountsEndingbalance(AccountType type, int beneficiaryId, int year)
         {
-            long sum = 0;
+            decimal sum = 0;
             foreach (System.Data.DataRow account in new AccountsBusiness(mDataManager, beneficiaryId, year, type).Accounts)
             {
                 sum += (long)account["endingbalance"];

@@ -227,7 +227,7 @@ namespace Raltalin.Utilities
             foreach (ListViewItem item in listView.Items)
             {
                 item.Selected = (int)item.Tag == id;
-                if (item.Selected) item.EnsureVisible();
+                if (item.Selected && listView.Visible) item.EnsureVisible();
             }
         }
 

@@ -75,9 +75,9 @@ namespace RaltalinRedovisning.Tests
 
             Assert.Equal(2, manager.GetAccountTransfer(ward, 2024, transferId).Data.Length);
             Assert.Equal(950000L, manager.GetMonetaryAccount(ward, 2024, bank).AccountEndingBalance(bank));
-            Assert.Equal(1000000L, manager.GetAccountsEndingbalance(AccountType.Monetary, ward, 2024));
-            Assert.Equal(5000000L, manager.GetAccountsEndingbalance(AccountType.Asset, ward, 2024));
-            Assert.Equal(-2000000L, manager.GetAccountsEndingbalance(AccountType.Debt, ward, 2024));
+            Assert.Equal(1000000m, manager.GetAccountsEndingbalance(AccountType.Monetary, ward, 2024));
+            Assert.Equal(5000000m, manager.GetAccountsEndingbalance(AccountType.Asset, ward, 2024));
+            Assert.Equal(-2000000m, manager.GetAccountsEndingbalance(AccountType.Debt, ward, 2024));
             DataRow income = manager.GetIncome(ward, 2024).AccountTransactions[0];
             Assert.Equal("Pension", income["name"]);
             Assert.Equal("Lönekonto", income["account"]);

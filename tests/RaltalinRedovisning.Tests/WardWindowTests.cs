@@ -126,17 +126,17 @@ namespace RaltalinRedovisning.Tests
         public void ListsShowTheWardsRowsWithTheirTotals()
         {
             BusinessTests.NewAccount(mManager.GetDebtAccount(mWard, 2024, 0), "Lån", -300000);
-            BusinessTests.Book(mManager, mWard, TransactionType.Expense, "Hyra", mBank, -600000, 40);
+            BusinessTests.Book(mManager, mWard, TransactionType.Expense, "Hyra", mBank, -599950, 40);
 
             Select(2);
             Assert.Equal("Lönekonto", Control<ListView>("monetaryListView").Items[0].Text);
-            Assert.EndsWith(string.Format("{0:C}", 10000m), Control<RadLabel>("lblMonetaryTotal").Text);
+            Assert.EndsWith(string.Format("{0:C}", 10000.50m), Control<RadLabel>("lblMonetaryTotal").Text);
             Select(7);
             Assert.Equal("-3000,00", Control<ListView>("debtListView").Items[0].SubItems[1].Text);
             Assert.EndsWith(string.Format("{0:C}", 3000m), Control<RadLabel>("lblDebtTotal").Text);
             Select(6);
-            Assert.Equal("6000,00", Control<ListView>("expenseListView").Items[0].SubItems[2].Text);
-            Assert.EndsWith(string.Format("{0:C}", 6000m), Control<RadLabel>("lblExpensesTotal").Text);
+            Assert.Equal("5999,50", Control<ListView>("expenseListView").Items[0].SubItems[2].Text);
+            Assert.EndsWith(string.Format("{0:C}", 5999.50m), Control<RadLabel>("lblExpensesTotal").Text);
             Select(5);
             UserUtility.SelectRow(Control<ListView>("incomeListView"), Convert.ToInt32(mData.Scalar("SELECT id FROM transactions WHERE name = 'Pension'")));
             Assert.True(Control<RadButton>("btnIncomeDelete").Enabled);
@@ -198,6 +198,18 @@ namespace RaltalinRedovisning.Tests
         }
 
         [Fact]
+        public void TheAccountBookPrintsTheChosenMonthAfterAnotherPrint()
+        {
+            Select(14);
+            Control<RadComboBox>("cboPrintAccountBookMonths").SelectedIndex = 1;
+            Closing<ReportViewerForm>(() => Control<RadButton>("btnPrintYearSummary").PerformClick(), viewer => "");
+            string book = Closing<ReportViewerForm>(() => Control<RadButton>("btnPrintAccountBook").PerformClick(), viewer => Get<RadTextBox>(viewer, "txtReport").Text)[0];
+
+            Assert.Contains("Period:    2024-02-01 - 2024-02-29", book);
+            Assert.Matches("Ingående saldo +16000,00", book);
+        }
+
+        [Fact]
         public void TheValueChangeButtonFollowsTheAssetSelectionAndBooksOnThatAsset()
         {
             int fund = BusinessTests.NewAccount(mManager.GetAssetAccount(mWard, 2024, 0), "Fonder", 500000);
@@ -223,9 +235,27 @@ namespace RaltalinRedovisning.Tests
         public void AnIncomeWithoutABankAccountOffersToCreateOneFirst()
         {
             mManager.GetMonetaryAccounts(mWard, 2024).DeleteAccount(mBank);
+            IncomeBusiness pension = mManager.GetIncomeValue(0);
+            DataRow item = pension.Data;
+            item[1] = "Pension";
+            pension.UpdateIncome(item);
             Select(5);
-            var offered = Answering(() => Closing<MonetaryAccountForm>(() => Call(mForm, "btnIncomeNew_Click"), dialog => "skipped"), DialogResult.Yes);
+            List<string> offered = Answering(() => Closing<MonetaryAccountForm>(() => Closing<IncomeForm>(() => Call(mForm, "btnIncomeNew_Click"), income =>
+            {
+                Get<RadComboBox>(income, "cboItem").SelectedIndex = 0;
+                Get<RadTextBox>(income, "txtAmount").Text = "250";
+                Call(income, "btnSave_Click");
+                return "";
+            }), account =>
+            {
+                Get<RadTextBox>(account, "txtName").Text = "Kontanter";
+                Call(account, "btnSave_Click");
+                return "";
+            }), DialogResult.Yes, DialogResult.OK);
+
             Assert.Contains("bankkonto", offered[0]);
+            Assert.Contains("fortsätta att registrera inkomsten", offered[1]);
+            Assert.Equal(25000L, mData.Scalar("SELECT e.amount FROM accounttransactions e JOIN accounts a ON a.id = e.accountid WHERE a.name = 'Kontanter'"));
         }
 
         [Fact]
