@@ -321,13 +321,13 @@ namespace Raltalin.UI
             RadMessageBox.SetThemeName("Desert");
             if (mBusinessManager.ConfirmOnEdit())
             {
-                // Answering No leaves the form in edit mode. Answering Yes changes only the
-                // enabled state and the buttons; text already typed stays in the boxes until the
-                // next reload.
+                // Answering No leaves the form in edit mode. Answering Yes reloads the stored
+                // trustee into the boxes and returns the buttons to view mode.
                 DialogResult result = RadMessageBox.Show(this, "Vill du avbryta ändring av:\r\n\r\ngode mannens kontaktinformation?", "Kontaktinformation", MessageBoxButtons.YesNo,
                                                          RadMessageIcon.Exclamation, MessageBoxDefaultButton.Button2);
                 if (result == DialogResult.Yes)
                 {
+                    UpdateTrustee();
                     UserUtility.SetTextBoxEnabledStatus(radGroupTrustee.Controls, false);
                     btnTrusteeEdit.Visible = true;
                     btnTrusteeSave.Visible = false;
@@ -336,6 +336,7 @@ namespace Raltalin.UI
             }
             else
             {
+                UpdateTrustee();
                 UserUtility.SetTextBoxEnabledStatus(radGroupTrustee.Controls, false);
                 btnTrusteeEdit.Visible = true;
                 btnTrusteeSave.Visible = false;
@@ -606,7 +607,7 @@ namespace Raltalin.UI
                 else
                 {
                     RadMessageBox.SetThemeName("Desert");
-                    RadMessageBox.Show(this, "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\u000Bilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", SettingsTool.GetApplicationNameAndVersion(),
+                    RadMessageBox.Show(this, "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\nvilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", SettingsTool.GetApplicationNameAndVersion(),
                                        MessageBoxButtons.OK, RadMessageIcon.Exclamation);
                 }
             }
@@ -640,7 +641,7 @@ namespace Raltalin.UI
                 else
                 {
                     RadMessageBox.SetThemeName("Desert");
-                    RadMessageBox.Show(this, "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\u000Bilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", SettingsTool.GetApplicationNameAndVersion(),
+                    RadMessageBox.Show(this, "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\nvilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", SettingsTool.GetApplicationNameAndVersion(),
                                        MessageBoxButtons.OK, RadMessageIcon.Exclamation);
                 }
             }
@@ -1641,8 +1642,8 @@ namespace Raltalin.UI
             {
                 // UpdateButtons also puts the trustee buttons back into view mode, so every reload
                 // ends trustee editing for the buttons.
-                UpdateButtons();
                 UpdateBenificiaries();
+                UpdateButtons();
                 UpdateTrustee();
                 // UpdateStatusStrip reads the trustee text boxes, so it has to run after
                 // UpdateTrustee has filled them.

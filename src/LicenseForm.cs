@@ -144,7 +144,7 @@ namespace Raltalin.UI
                     RadMessageBox.SetThemeName("Desert");
                     RadMessageBox.Show(
                         this, 
-                        "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\vilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", 
+                        "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\nvilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", 
                         SettingsTool.GetApplicationNameAndVersion(), 
                         MessageBoxButtons.OK, 
                         RadMessageIcon.Exclamation);
@@ -207,7 +207,7 @@ namespace Raltalin.UI
                     RadMessageBox.SetThemeName("Desert");
                     RadMessageBox.Show(
                         this, 
-                        "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\vilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", 
+                        "Licensinformationen är korrekt men den hör till en prövoperiod\r\n\r\nvilken har gått ut.\r\n\r\nFör att fortsätta använda programmet, var god skriv in information\r\n\r\nom en ny, inköpt licens.", 
                         SettingsTool.GetApplicationNameAndVersion(), 
                         MessageBoxButtons.OK, 
                         RadMessageIcon.Exclamation);

@@ -85,10 +85,11 @@ namespace RaltalinRedovisning.Tests
             Assert.Equal("Karin Lund", Control<RadLabelElement>("lblStatusStripBenificiaryName").Text);
 
             Call(mForm, "btnTrusteeEdit_Click");
-            Control<RadTextBox>("txtTrusteeCity").Text = "Umeå";
+            Control<RadTextBox>("txtTrusteeFirstName").Text = "Kerstin";
             Call(mForm, "btnTrusteeAbort_Click");
-            Assert.False(Control<RadTextBox>("txtTrusteeCity").Enabled);
-            Assert.Equal("", mManager.GetTrustee().Data["city"]);
+            Assert.False(Control<RadTextBox>("txtTrusteeFirstName").Enabled);
+            Assert.Equal("Karin", Control<RadTextBox>("txtTrusteeFirstName").Text);
+            Assert.Equal("Karin", mManager.GetTrustee().Data["firstname"]);
             Assert.True(mManager.GetBeneficiaries().IsTrusteeSetup);
             Assert.Equal(SettingsTool.GetCurrentDbPath(), Control<RadTextBox>("txtCurrentDbPath").Text);
         }
@@ -114,6 +115,8 @@ namespace RaltalinRedovisning.Tests
             Answering(() => Call(mForm, "btnDelete_Click"), DialogResult.Yes);
             Assert.Empty(Application.OpenForms.OfType<BeneficiaryForm>());
             Assert.Equal(0, mManager.GetBeneficiaries().Beneficiaries.Count);
+            Assert.False(Control<RadButton>("btnOpen").Enabled);
+            Assert.False(Control<RadButton>("btnDelete").Enabled);
         }
 
         [Fact]
