@@ -9,7 +9,7 @@ RUNNER="$(dotnet msbuild "$PROJECT" -getProperty:Pkgxunit_runner_console)/tools/
 TEST_HOME="$(mktemp -d)"
 trap 'rm -rf "$TEST_HOME"' EXIT
 LOG="$TEST_HOME/xunit.log"
-HOME="$TEST_HOME" LANG=sv_SE.UTF-8 MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" \
+HOME="$TEST_HOME" TMPDIR="$TEST_HOME" LANG=sv_SE.UTF-8 MONO_IOMAP=all xvfb-run -a -s "-screen 0 1280x1024x24" \
     mono "$RUNNER" tests/RaltalinRedovisning.Tests/bin/Release/net48/RaltalinRedovisning.Tests.dll -parallel none 2>&1 | tee "$LOG"
 TOTALS="$(grep -E 'Total: [0-9]+' "$LOG" | tail -1)"
 count() { echo "$TOTALS" | sed -E "s/.*$1: ([0-9]+).*/\\1/"; }
