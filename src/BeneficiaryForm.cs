@@ -1572,6 +1572,7 @@ namespace Raltalin.UI
             UpdatePrintPeriod(true);
 			ReportViewerForm reportForm = InitReport(ReportType.Attachments);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
         }
 
@@ -1755,6 +1756,7 @@ namespace Raltalin.UI
 			// radioArsrakning selects AnnualReport; otherwise FullAnnualReport is printed.
 			ReportViewerForm reportForm = this.radioArsrakning.IsChecked ? InitReport(ReportType.AnnualReport) : InitReport(ReportType.FullAnnualReport);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
 
@@ -1762,9 +1764,12 @@ namespace Raltalin.UI
 		{
 			if (cboPrintYearSelectYear.SelectedIndex >= 0)
 			{
-				// This sets mYear for the whole form, not only for printing, and does so without
-				// the cache reset that YearChanged performs.
-				mYear = Convert.ToInt32(UserUtility.GetSelectedRowText(cboPrintYearSelectYear));
+				// This sets mYear for the whole form, not only for printing. Another year is also
+				// chosen in the period combo, whose YearChanged drops the year-bound caches.
+				int printYear = Convert.ToInt32(UserUtility.GetSelectedRowText(cboPrintYearSelectYear));
+				if (printYear != mYear)
+					cboSelectedYear.SelectedIndex = cboPrintYearSelectYear.SelectedIndex;
+				mYear = printYear;
 			}
 		}
 
@@ -1835,6 +1840,7 @@ namespace Raltalin.UI
 			UpdatePrintPeriod(true);
 			ReportViewerForm reportForm = InitReport(ReportType.Dependants);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
 
@@ -1843,6 +1849,7 @@ namespace Raltalin.UI
 			PreparePrintAccountBook();
 			ReportViewerForm reportForm = InitReport(ReportType.AccountBook);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
         
@@ -1857,6 +1864,7 @@ namespace Raltalin.UI
             else
                 reportForm = InitReport(ReportType.YearSummaryExpenses);
             reportForm.ShowDialog(this);
+            reportForm.Dispose();
             CleanUpAfterPrint();
         }
 
@@ -1917,6 +1925,7 @@ namespace Raltalin.UI
 					break;
 			}
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
 
@@ -1963,6 +1972,7 @@ namespace Raltalin.UI
 			UpdatePrintPeriod(true);
 			ReportViewerForm reportForm = InitReport(ReportType.Diarium);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
 		
@@ -1971,6 +1981,7 @@ namespace Raltalin.UI
 			UpdatePrintPeriod(true);
 			ReportViewerForm reportForm = InitReport(ReportType.Drivelog);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
 
@@ -1979,6 +1990,7 @@ namespace Raltalin.UI
             // The period is passed as day-of-year numbers taken from the year panel's pickers.
             var description = new YearDescriptionForm(mBusinessManager, mBeneficiaryId, mYear, yearPanelstartdayDateTimePicker.Value.Date.DayOfYear, yearPanelEndDateTimePicker.Value.Date.DayOfYear);
 			description.ShowDialog(this);
+			description.Dispose();
 		}
 
 		private void btnOpenAssetReport_Click(object sender, EventArgs e)
@@ -1986,6 +1998,7 @@ namespace Raltalin.UI
 			UpdatePrintPeriod(true);
 			ReportViewerForm reportForm = InitReport(ReportType.AssetReport);
 			reportForm.ShowDialog(this);
+			reportForm.Dispose();
 			CleanUpAfterPrint();
 		}
 

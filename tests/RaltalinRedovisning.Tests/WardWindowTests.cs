@@ -123,6 +123,27 @@ namespace RaltalinRedovisning.Tests
         }
 
         [Fact]
+        public void ThePrintYearChoiceTakesTheWholeWindowToThatYear()
+        {
+            Select(1);
+            Answering(() => Closing<YearCreateForm>(() => Call(mForm, "btnNewPeriod_Click"), dialog =>
+            {
+                Call(dialog, "btnSave_Click");
+                return "";
+            }), DialogResult.OK);
+            Select(2);
+            Assert.Empty(Control<ListView>("monetaryListView").Items);
+
+            Select(15);
+            List<string> notices = Answering(() => Control<RadComboBox>("cboPrintYearSelectYear").SelectedItem = "2024", DialogResult.OK);
+            Select(2);
+
+            Assert.Contains("är nu år 2024", notices[0]);
+            Assert.Equal("2024", Control<RadComboBox>("cboSelectedYear").SelectedText);
+            Assert.Equal("Lönekonto", Control<ListView>("monetaryListView").Items[0].Text);
+        }
+
+        [Fact]
         public void ListsShowTheWardsRowsWithTheirTotals()
         {
             BusinessTests.NewAccount(mManager.GetDebtAccount(mWard, 2024, 0), "Lån", -300000);
