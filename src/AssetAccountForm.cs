@@ -143,6 +143,7 @@ namespace Raltalin.UI
                         {
                             AttachmentForm newVerificationForm = new AttachmentForm(mBusinessManager, mBenificiaryId, mYear, 0, txtAssetName.Text, txtVerificationNo.Text);
                             newVerificationForm.ShowDialog(this);
+                            newVerificationForm.Dispose();
                         }
                     }
                     catch (Exception exp)

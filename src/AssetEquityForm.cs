@@ -125,6 +125,7 @@ namespace Raltalin.UI
             mYear = pYear;
             TransactionId = pTransactionId;
             mAccountId = pAccountId;
+            AccountId = pAccountId;
             mBusinessManager = pBusinessManager;
             // The transaction is loaded here, before Load, using the id passed in.
             mAccountTransactionBusiness = pBusinessManager.GetAccountTransaction(mBeneficiaryId, mYear, 0, TransactionId);

@@ -241,6 +241,7 @@ namespace Raltalin.UI
             // number is editable.
             var f = new AttachmentCandidatesForm(this, mBusinessManager, mBenificiaryId, mYear);
             f.ShowDialog(this);
+            f.Dispose();
         }
     }
 }

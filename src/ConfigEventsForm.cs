@@ -231,6 +231,7 @@ namespace Raltalin.UI
             {
                 UpdateData();
             }
+            dialog.Dispose();
         }
 
         /// <summary>
@@ -244,6 +245,7 @@ namespace Raltalin.UI
             {
                 UpdateData();
             }
+            dialog.Dispose();
         }
 
         private void btnDelete_Click(object sender, System.EventArgs e)

@@ -122,6 +122,7 @@ namespace Raltalin.UI
                             var attachmentForm = new AttachmentForm(mBusinessManager, mBenificiaryId, mYear, 0,
                                                             txtDebtName.Text, txtVerificationNo.Text);
                             attachmentForm.ShowDialog(this);
+                            attachmentForm.Dispose();
                         }
                     }
                     catch (Exception exception)

@@ -227,6 +227,7 @@ namespace Raltalin.UI
             {
                 UpdateEvents();
             }
+            eventsForm.Dispose();
         }
 
         private void txtKm_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)

@@ -114,6 +114,7 @@ namespace Raltalin.UI
                         {
                             AttachmentForm wAttachmentForm = new AttachmentForm(this.mBusinessManager, this.mBenificiaryId, this.mYear, 0, this.txtName.Text, this.txtVerificationNo.Text);
                             wAttachmentForm.ShowDialog(this);
+                            wAttachmentForm.Dispose();
                         }
                     }
                     catch (Exception ex)
