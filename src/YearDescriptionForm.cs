@@ -300,6 +300,7 @@ namespace Raltalin.UI
             ReportBusiness b = mBusinessManager.GetPrint(-1, 0);
             ReportViewerForm form = new ReportViewerForm(b.GetAnnualReport("standard", mDto));
             form.ShowDialog(this);
+            form.Dispose();
             // The form closes once the report viewer returns, however that viewer was left.
             Close();
         }
