@@ -132,6 +132,7 @@ namespace Raltalin.UI
                     Telerik.WinControls.RadMessageBox.Show(e.Message + "\r\n\r\nProgrammets servicefönster öppnas.", Raltalin.Utilities.SettingsTool.GetApplicationNameAndVersion(), MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
                     bServiceFormOpened = true;
                     Application.Run(new ServiceForm(new Raltalin.Business.BusinessManager(dataManager), e.Message));
+                    dataManager.Disconnect();
                 }
 
                 if (!bServiceFormOpened)
