@@ -190,9 +190,9 @@ namespace Raltalin.UI
                 // The chosen asset is kept in the note because "name" now holds the increase or
                 // decrease label from the settings.
                 mTransactionRow["note"] = cboAssets.SelectedText;
-                // The transaction and the account transaction are both written with type 3; keep
-                // the two values the same.
-                mTransactionRow["transactiontype"] = 3;
+                // The transaction and the account transaction are both written with the value-change
+                // type; keep the two values the same.
+                mTransactionRow["transactiontype"] = TransactionType.ValueChange;
                 mTransactionRow.EndEdit();
                 #endregion
 
@@ -204,7 +204,7 @@ namespace Raltalin.UI
                 // supplies the name and note text.
                 mAccountTransactionRow["accountid"] = mAccountId;
                 // Must match the type set on the transaction row above.
-                mAccountTransactionRow["transactiontype"] = 3;
+                mAccountTransactionRow["transactiontype"] = TransactionType.ValueChange;
                 mAccountTransactionRow.EndEdit();
                 
                 #endregion

@@ -533,20 +533,20 @@ namespace Raltalin.UI
                 txtName.Text = cboAccountTo.Text;
                 mTransactionRow.BeginEdit();
                 UserUtility.ReadControls(pnlTransaction1.Controls, mTransactionRow, mYear, -1);
-                // The transaction and both entries are given the same type value 2.
-                mTransactionRow["transactiontype"] = 2;
+                // The transaction and both entries are given the same transfer type.
+                mTransactionRow["transactiontype"] = TransactionType.Transfer;
                 mTransactionRow.EndEdit();
 
                 mAccountTransactionRows[0].BeginEdit();
                 UserUtility.ReadControls(pnlTransaction2.Controls, mAccountTransactionRows[0], mYear, -1);
                 mAccountTransactionRows[0]["accountid"] = accountIdFrom;
-                mAccountTransactionRows[0]["transactiontype"] = 2;
+                mAccountTransactionRows[0]["transactiontype"] = TransactionType.Transfer;
                 mAccountTransactionRows[0].EndEdit();
 
                 mAccountTransactionRows[1].BeginEdit();
                 UserUtility.ReadControls(pnlTransaction3.Controls, mAccountTransactionRows[1], mYear, -1);
                 mAccountTransactionRows[1]["accountid"] = accountIdTo;
-                mAccountTransactionRows[1]["transactiontype"] = 2;
+                mAccountTransactionRows[1]["transactiontype"] = TransactionType.Transfer;
                 // Whatever sign the amount was read with, the target entry always gets its
                 // absolute value; the source entry keeps the sign it was read with.
                 mAccountTransactionRows[1]["amount"] = Math.Abs(Convert.ToInt64(mAccountTransactionRows[1]["amount"]));

@@ -180,8 +180,7 @@ namespace Raltalin.UI
                     // The start day is stored as a day of the year, e.g. January 1 gives 1 and
                     // February 1 gives 32.
                     row["dayofyear"] = startdayDateTimePicker.Value.DayOfYear;
-                    // Type 0 marks cash accounts here; asset accounts use 1 and debt accounts 2.
-                    row["type"] = 0;
+                    row["type"] = (int)AccountType.Monetary;
                     row["endingbalance"] = DBNull.Value;
                     row["name"] = previousMonetaryAccounts.Accounts[i]["name"];
                     row["startingbalance"] = previousMonetaryAccounts.Accounts[i]["endingbalance"];
@@ -198,7 +197,7 @@ namespace Raltalin.UI
         }
 
         /// <summary>
-        /// Same carry-over as for cash accounts, stored with type 1.
+        /// Same carry-over as for cash accounts, stored as asset accounts.
         /// </summary>
         private void TransferAssetAccounts() {
             AccountsBusiness previousAssetAccounts = mBusinessManager.GetAssetAccounts(mBeneficiaryId, mPreviousYear);
@@ -209,7 +208,7 @@ namespace Raltalin.UI
                     row.BeginEdit();
                     row[3] = mYear;
                     row["dayofyear"] = startdayDateTimePicker.Value.DayOfYear;
-                    row["type"] = 1;
+                    row["type"] = (int)AccountType.Asset;
                     row["endingbalance"] = DBNull.Value;
                     row["name"] = previousAssetAccounts.Accounts[i]["name"];
                     row["startingbalance"] = previousAssetAccounts.Accounts[i]["endingbalance"];
@@ -226,7 +225,7 @@ namespace Raltalin.UI
         }
 
         /// <summary>
-        /// Same carry-over as for cash accounts, stored with type 2.
+        /// Same carry-over as for cash accounts, stored as debt accounts.
         /// </summary>
         private void TransferDebtAccounts() {
             AccountsBusiness previousDebtAccounts = mBusinessManager.GetDebtAccounts(mBeneficiaryId, mPreviousYear);
@@ -237,7 +236,7 @@ namespace Raltalin.UI
                     row.BeginEdit();
                     row[3] = mYear;
                     row["dayofyear"] = startdayDateTimePicker.Value.DayOfYear;
-                    row["type"] = 2;
+                    row["type"] = (int)AccountType.Debt;
                     row["endingbalance"] = DBNull.Value;
                     row["name"] = previousDebtAccounts.Accounts[i]["name"];
                     row["startingbalance"] = previousDebtAccounts.Accounts[i]["endingbalance"];

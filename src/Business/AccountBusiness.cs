@@ -45,8 +45,8 @@ namespace Raltalin.Business
         /// <summary>Makes the account the only default bank/cash account of the ward in its year.</summary>
         public void SetAsDefaultAccount(int accountId, int beneficiaryId)
         {
-            mDataManager.Execute("UPDATE accounts SET defaultaccount = (id = @p0) WHERE beneficiaryid = @p1 AND type = 0 " +
-                                 "AND year = (SELECT year FROM accounts WHERE id = @p0)", accountId, beneficiaryId);
+            mDataManager.Execute("UPDATE accounts SET defaultaccount = (id = @p0) WHERE beneficiaryid = @p1 AND type = @p2 " +
+                                 "AND year = (SELECT year FROM accounts WHERE id = @p0)", accountId, beneficiaryId, (int)AccountType.Monetary);
         }
 
         /// <summary>The stored ending balance when set, else the starting balance plus the account's entries.</summary>

@@ -48,8 +48,8 @@ namespace Raltalin.Business
         {
             get
             {
-                return mDataManager.Query("SELECT id, name FROM accounts WHERE beneficiaryid = @p0 AND year = @p1 AND type = 0 " +
-                                          "ORDER BY defaultaccount DESC, name", mBeneficiaryId, mYear).Rows;
+                return mDataManager.Query("SELECT id, name FROM accounts WHERE beneficiaryid = @p0 AND year = @p1 AND type = @p2 " +
+                                          "ORDER BY defaultaccount DESC, name", mBeneficiaryId, mYear, (int)AccountType.Monetary).Rows;
             }
         }
 

@@ -43,8 +43,10 @@ namespace Raltalin.Business
             Begin(type == ReportType.FullAnnualReport ? "Sluträkning" : "Årsräkning");
             long startTotal = AccountSection("Tillgångar vid periodens början", "a.startingbalance", AccountType.Monetary, AccountType.Asset);
             bool valueChanges = reportName == "standard2";
-            long incomes = ItemSection("Inkomster", "t.transactiontype = 0" + (valueChanges ? " OR (t.transactiontype = 3 AND e.amount > 0)" : ""), 1);
-            long expenses = ItemSection("Utgifter", "t.transactiontype = 1" + (valueChanges ? " OR (t.transactiontype = 3 AND e.amount < 0)" : ""), -1);
+            long incomes = ItemSection("Inkomster", "t.transactiontype = " + TransactionType.Income +
+                                       (valueChanges ? " OR (t.transactiontype = " + TransactionType.ValueChange + " AND e.amount > 0)" : ""), 1);
+            long expenses = ItemSection("Utgifter", "t.transactiontype = " + TransactionType.Expense +
+                                        (valueChanges ? " OR (t.transactiontype = " + TransactionType.ValueChange + " AND e.amount < 0)" : ""), -1);
             long endTotal = AccountSection("Tillgångar vid periodens slut", null, AccountType.Monetary, AccountType.Asset);
             Section("Sammanställning");
             Line("Tillgångar vid periodens början", startTotal);
@@ -122,7 +124,9 @@ namespace Raltalin.Business
         public string GetAccountSpecificationReport(string reportName, ReportType type)
         {
             Begin("Kontospecifikation");
-            string kind = type == ReportType.AccountSpecification ? "t.transactiontype = 0" : type == ReportType.AccountBookAccount ? "t.transactiontype = 1" : "t.transactiontype IN (0, 1)";
+            string kind = type == ReportType.AccountSpecification ? "t.transactiontype = " + TransactionType.Income
+                        : type == ReportType.AccountBookAccount ? "t.transactiontype = " + TransactionType.Expense
+                        : "t.transactiontype IN (" + TransactionType.Income + ", " + TransactionType.Expense + ")";
             DataTable rows = mDataManager.Query("SELECT t.name, t.dayofyear, t.verificationno, t.note, e.amount FROM transactions t JOIN accounttransactions e ON e.transactionid = t.id " +
                                                 "WHERE t.beneficiaryid = @p0 AND t.year = @p1 AND t.dayofyear BETWEEN @p2 AND @p3 AND " + kind +
                                                 (type == ReportType.AccountSpecificationAll ? "" : " AND t.name = @p4") + " ORDER BY t.name, t.dayofyear, t.id",
@@ -167,7 +171,7 @@ namespace Raltalin.Business
         public string GetYearSummaryAccountReport(string reportName, string kind)
         {
             Begin(kind == "inkomster" ? "Årssammanställning - inkomster" : "Årssammanställning - utgifter");
-            if (kind == "inkomster") ItemSection("Inkomster", "t.transactiontype = 0", 1); else ItemSection("Utgifter", "t.transactiontype = 1", -1);
+            if (kind == "inkomster") ItemSection("Inkomster", "t.transactiontype = " + TransactionType.Income, 1); else ItemSection("Utgifter", "t.transactiontype = " + TransactionType.Expense, -1);
             return mText.ToString();
         }
 
