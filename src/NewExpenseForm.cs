@@ -115,7 +115,7 @@ namespace Raltalin.UI {
             if (mExpenseId > 0)
             {
                 mExpenseBusiness = mBusinessManager.GetExpenseValue(mExpenseId);
-                oldName = mExpenseBusiness.Data[1].ToString();
+                oldName = mExpenseBusiness.Data["expensename"].ToString();
                 updateNames = true;
             }
             else
@@ -136,7 +136,7 @@ namespace Raltalin.UI {
 
                 if (updateNames && chkUpdateTransactions.Checked)
                 {
-                    string newName = mExpenseRow[1].ToString();
+                    string newName = mExpenseRow["expensename"].ToString();
                     CommonBusiness commonBusiness = mBusinessManager.GetCommonBusiness();
                     // Transactions whose name equals the old name get the new one. This runs after
                     // the expense is saved, so if it throws, the expense stays saved and the form

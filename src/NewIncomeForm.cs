@@ -141,7 +141,7 @@ namespace Raltalin.UI
                 mIncomeBusiness = this.mBusinessManager.GetIncomeValue(mIncomeId);
                 // The old name must be taken before ReadControls overwrites the row. It is the
                 // value replaced in transactions when renaming.
-                oldName = mIncomeBusiness.Data[1].ToString();
+                oldName = mIncomeBusiness.Data["incomename"].ToString();
                 updateTransactions = true;
             }
             else
@@ -159,10 +159,10 @@ namespace Raltalin.UI
                 mIncomeId = mIncomeBusiness.UpdateIncome(mIncomeRow);
 
                 // Only when editing with the box checked. Passes table, column, old value and new
-                // value, both names taken from column 1.
+                // value, both names taken from the incomename column.
                 if (updateTransactions && this.chkUpdateTransactions.Checked)
                 {
-                    string newName = mIncomeRow[1].ToString();
+                    string newName = mIncomeRow["incomename"].ToString();
                     Raltalin.Business.CommonBusiness com = this.mBusinessManager.GetCommonBusiness();
                     com.UpdateDbValue("transactions", "name", oldName, newName);
                 }

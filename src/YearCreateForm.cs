@@ -101,7 +101,7 @@ namespace Raltalin.UI
                 if (mYearsBusiness.MostRecentYear < DateTime.Now.Year)
                 {
                     mYearRow = mYearsBusiness.CreateYear();
-                    UserUtility.FillControls(panel2.Controls, mYearRow, Convert.ToInt32(mYearRow[1]));
+                    UserUtility.FillControls(panel2.Controls, mYearRow, Convert.ToInt32(mYearRow["year"]));
                 }
                 else
                 {
@@ -176,7 +176,7 @@ namespace Raltalin.UI
                 System.Data.DataRow row = monetaryAccount.Data;
                 try {
                     row.BeginEdit();
-                    row[3] = mYear;
+                    row["year"] = mYear;
                     // The start day is stored as a day of the year, e.g. January 1 gives 1 and
                     // February 1 gives 32.
                     row["dayofyear"] = startdayDateTimePicker.Value.DayOfYear;
@@ -206,7 +206,7 @@ namespace Raltalin.UI
                 System.Data.DataRow row = assetAccount.Data;
                 try {
                     row.BeginEdit();
-                    row[3] = mYear;
+                    row["year"] = mYear;
                     row["dayofyear"] = startdayDateTimePicker.Value.DayOfYear;
                     row["type"] = (int)AccountType.Asset;
                     row["endingbalance"] = DBNull.Value;
@@ -234,7 +234,7 @@ namespace Raltalin.UI
                 System.Data.DataRow row = debtAccount.Data;
                 try {
                     row.BeginEdit();
-                    row[3] = mYear;
+                    row["year"] = mYear;
                     row["dayofyear"] = startdayDateTimePicker.Value.DayOfYear;
                     row["type"] = (int)AccountType.Debt;
                     row["endingbalance"] = DBNull.Value;
