@@ -246,8 +246,7 @@ namespace Raltalin.UI
         /// </summary>
         private void AddBeneficiaryData()
         {
-            BeneficiaryBusiness b = mBusinessManager.GetBeneficiary(mBeneficiaryId);
-            DataRow rowBeneficiary = b.Data;
+            DataRow rowBeneficiary = mBusinessManager.GetBeneficiary(mBeneficiaryId).Data;
 
             mDto.Benificiary = new BenificiaryDto();
 
@@ -267,8 +266,7 @@ namespace Raltalin.UI
         {
             mDto.Authority = new AuthorityDto();
             
-            AuthorityBusiness a = mBusinessManager.GetAuthority(mBeneficiaryId);
-            DataRow rowAuthority = a.Data;
+            DataRow rowAuthority = mBusinessManager.GetAuthority(mBeneficiaryId).Data;
 
             if (rowAuthority != null)
             {
@@ -297,8 +295,7 @@ namespace Raltalin.UI
             mDto.PeriodStart = CalenderUtility.GetDateFromYearAndDay(mYear, mPeriodStartDay);
             mDto.PeriodEnd = CalenderUtility.GetDateFromYearAndDay(mYear, mPeriodEndDay);
 
-            ReportBusiness b = mBusinessManager.GetPrint(-1, 0);
-            ReportViewerForm form = new ReportViewerForm(b.GetAnnualReport("standard", mDto));
+            ReportViewerForm form = new ReportViewerForm(mBusinessManager.GetPrint(-1, 0).GetAnnualReport("standard", mDto));
             form.ShowDialog(this);
             form.Dispose();
             // The form closes once the report viewer returns, however that viewer was left.
