@@ -113,7 +113,7 @@ namespace Raltalin.UI
             
             // A nonzero id means an existing record is being edited. Only the prompt text differs,
             // and both paths call UpdateAttachment.
-            var isUpdate = mAttachmentId == 0 ? false : true;
+            var isUpdate = mAttachmentId != 0;
             // When this setting is off the row is saved without a prompt. Otherwise the two
             // branches do the same steps.
             if (mBusinessManager.ConfirmOnEdit())

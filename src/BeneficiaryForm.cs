@@ -1933,7 +1933,7 @@ namespace Raltalin.UI
 		{
 			// An empty month text leaves mFromDay and mToDay unchanged.
 			if (cboPrintAccountBookMonths.SelectedText.Length < 1) return;
-			CalenderUtility.GetStartAndEndDayForMonth(mYear, Convert.ToString(cboPrintAccountBookMonths.SelectedText), out mFromDay, out mToDay);
+			CalenderUtility.GetStartAndEndDayForMonth(mYear, cboPrintAccountBookMonths.SelectedText, out mFromDay, out mToDay);
 		}
 
         private void btnDrivelogNew_Click(object sender, EventArgs e)

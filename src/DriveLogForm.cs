@@ -133,7 +133,7 @@ namespace Raltalin.UI
             }
 
             // Only changes the prompt wording; both cases save through UpdateDrivelog.
-            bool isUpdate = this.mDrivelogId == 0 ? false : true;
+            bool isUpdate = this.mDrivelogId != 0;
             string msg = "Vill du spara ny resa i körjournalen?  ";
 
             if (isUpdate)

@@ -72,7 +72,7 @@ namespace Raltalin.UI
             bool wNewAccount = (this.mAccountId == 0);
             // The picker year is checked even when no opening balance is given. On load it is set
             // to 1 January of the current year, so an untouched picker always passes this check.
-            if (!Convert.ToInt32(this.dayDateTimePicker.Value.Year).Equals(this.mYear))
+            if (this.dayDateTimePicker.Value.Year != this.mYear)
             {
                 RadMessageBox.SetThemeName("Desert");
                 RadMessageBox.Show("Du kan inte välja ett annat år för ingående saldo än det aktuella året.", SettingsTool.GetApplicationNameAndVersion(),
