@@ -1107,15 +1107,15 @@ namespace Raltalin.UI
             try
             {
                 // Transactions are counted by the category name shown in the list, not by id.
-                int CountTransactions = mExpensesBusiness.CountTransactions_ByExpenseName(UserUtility.GetSelectedRowText(listViewExpenses, "expensename"));
+                int transactionCount = mExpensesBusiness.CountTransactions_ByExpenseName(UserUtility.GetSelectedRowText(listViewExpenses, "expensename"));
                 // When the category is used in booked entries, a warning comes first. With
                 // confirm-on-edit on, a second confirmation follows; with it off, the warning is
                 // the only question. With no entries and confirm-on-edit off, the category is
                 // deleted without asking.
-                if (CountTransactions > 0)
+                if (transactionCount > 0)
                 {
                     RadMessageBox.SetThemeName("Desert");
-                    DialogResult dalres = RadMessageBox.Show(this, "<html>Utgiftsposten du vill radera ingår i <b> " + CountTransactions + "</b> bokförda verifikationer.\r\n\r\nVill du verkligen ta bort <b>" + UserUtility.GetSelectedRowText(listViewExpenses, "expensename") + "</b></html>?", "Bekräftelse", MessageBoxButtons.YesNo,
+                    DialogResult dalres = RadMessageBox.Show(this, "<html>Utgiftsposten du vill radera ingår i <b> " + transactionCount + "</b> bokförda verifikationer.\r\n\r\nVill du verkligen ta bort <b>" + UserUtility.GetSelectedRowText(listViewExpenses, "expensename") + "</b></html>?", "Bekräftelse", MessageBoxButtons.YesNo,
                                                              RadMessageIcon.Exclamation, MessageBoxDefaultButton.Button2);
                     if (dalres == DialogResult.No)
                     {
@@ -1155,11 +1155,11 @@ namespace Raltalin.UI
             }
             try
             {
-                int CountTransactions = mIncomesBusiness.CountTransactions_ByIncomeName(UserUtility.GetSelectedRowText(listViewIncomes, "incomename"));
-                if (CountTransactions > 0)
+                int transactionCount = mIncomesBusiness.CountTransactions_ByIncomeName(UserUtility.GetSelectedRowText(listViewIncomes, "incomename"));
+                if (transactionCount > 0)
                 {
                     RadMessageBox.SetThemeName("Desert");
-                    DialogResult dalres = RadMessageBox.Show(this, "<html>Inkomstposten du vill radera ingår i <b> " + CountTransactions + "</b> bokförda verifikationer.\r\n\r\nVill du verkligen ta bort <b>" + UserUtility.GetSelectedRowText(listViewIncomes, "incomename") + "</b></html>?", "Bekräftelse", MessageBoxButtons.YesNo,
+                    DialogResult dalres = RadMessageBox.Show(this, "<html>Inkomstposten du vill radera ingår i <b> " + transactionCount + "</b> bokförda verifikationer.\r\n\r\nVill du verkligen ta bort <b>" + UserUtility.GetSelectedRowText(listViewIncomes, "incomename") + "</b></html>?", "Bekräftelse", MessageBoxButtons.YesNo,
                                                              RadMessageIcon.Exclamation, MessageBoxDefaultButton.Button2);
                     if (dalres == DialogResult.No)
                     {

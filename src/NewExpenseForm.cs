@@ -97,10 +97,10 @@ namespace Raltalin.UI {
                 return;
             }
 
-            int benificiarie = UserUtility.GetSelectedRow(cboBenificiaries, mBenificiariesRow, 0);
-            if(benificiarie > 0) 
+            int beneficiaryId = UserUtility.GetSelectedRow(cboBenificiaries, mBenificiariesRow, 0);
+            if(beneficiaryId > 0) 
             {
-                this.txtExtra1.Text = Convert.ToString(benificiarie);
+                this.txtExtra1.Text = Convert.ToString(beneficiaryId);
             }
         }
 
